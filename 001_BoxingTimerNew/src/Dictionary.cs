@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+
+namespace BoxingTimerNew
+{
+    public static class Dictionary
+    {
+        /// <summary>
+        /// TimerHelper matches stored timers to these presets by position and resets their titles
+        /// from here, so keep the order. If the table holds fewer rows than this list, the whole
+        /// list is inserted again.
+        /// </summary>
+        public static List<Timer> TimersDic = new List<Timer>(new Timer[] {
+            new Timer
+            {
+                // Titles come from Res, so stored preset titles follow the current language on
+                // each start.
+                Id=0,
+                Title=Res.BOXING_CLASSIC,
+                RoundTime="03:00",
+                RestTime="01:00",
+                PreparationTime="00:20",
+                RoundCount=12,
+                IsStartRoundAudio=true,
+                StartRoundAudioName="Gong",
+                IsStopRoundAudio=true,
+                StopRoundAudioName="Gong twice",
+                IsBeforeStopRoundAudio=true,
+                BeforeStopRoundAudioName="Knock twice"
+            },
+            new Timer
+            {
+                Id=1,
+                Title=Res.BOXING_AMATEUR,
+                RoundTime="02:00",
+                RestTime="01:00",
+                PreparationTime="00:20",
+                RoundCount=8,
+                IsStartRoundAudio=true,
+                StartRoundAudioName="Gong",
+                IsStopRoundAudio=true,
+                StopRoundAudioName="Gong twice",
+                IsBeforeStopRoundAudio=true,
+                BeforeStopRoundAudioName="Knock twice"
+            },
+            new Timer
+            {
+                Id=2,
+                Title=Res.MMA,
+                RoundTime="05:00",
+                RestTime="01:00",
+                PreparationTime="00:20",
+                RoundCount=5,
+                IsStartRoundAudio=true,
+                StartRoundAudioName="Gong",
+                IsStopRoundAudio=true,
+                StopRoundAudioName="Gong twice",
+                IsBeforeStopRoundAudio=true,
+                BeforeStopRoundAudioName="Knock twice"
+            },
+            new Timer
+            {
+                Id=3,
+                Title=Res.TABATA,
+                RoundTime="00:20",
+                RestTime="00:10",
+                PreparationTime="00:20",
+                RoundCount=8,
+                IsStartRoundAudio=true,
+                StartRoundAudioName="Warning",
+                IsStopRoundAudio=true,
+                StopRoundAudioName="Warning",
+                IsBeforeStopRoundAudio=false
+            }
+        });
+
+        /// <summary>
+        /// Built-in sounds. Timers refer to them by Name, and PlaySignal uses First, so a name a
+        /// timer uses must exist here or in the table.
+        /// </summary>
+        public static readonly List<Audio> AudioDic = new List<Audio>(new Audio[]
+        {
+            new Audio
+            {
+                // Name is the primary key that TimerHelper matches to refresh File; renaming it
+                // leaves the old row in place.
+                Name="Gong",
+                File="gong.wav"
+            },
+            new Audio
+            {
+                Name="Gong twice",
+                File="gong_twice.wav"
+            },
+            new Audio
+            {
+                Name="Warning",
+                File="before_stop_round.wav"
+            },
+            new Audio
+            {
+                Name="Knock twice",
+                File="knock_twice.wav"
+            },
+        });
+
+        /// <summary>
+        /// Label shown for each timer phase.
+        /// </summary>
+        public static readonly Dictionary<TimerType, string> TimerTypeDic = new Dictionary<TimerType, string>
+        {
+            {TimerType.Preparation, Res.PREPARATION},
+            {TimerType.Round, Res.ROUND},
+            {TimerType.Rest, Res.REST}
+        };
+    }
+}
