@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using BoxingTimerNew.Const;
 using Xamarin.Forms;
 using SQLite;
+using Color = Xamarin.Forms.Color;
 
 namespace BoxingTimerNew
 {

@@ -1,5 +1,6 @@
 using BoxingTimerNew.Const;
 using Xamarin.Forms;
+using Size = BoxingTimerNew.Const.Size;
 
 namespace BoxingTimerNew
 {

@@ -12,6 +12,7 @@ namespace BoxingTimerNew
         private readonly MainPage _mainPage;
         private readonly SportTypePickerVM _sportTypePickerVm;
         private readonly List<Timer> _allTimers;
+        private readonly Color _colorSelected;
 
         public SportTypePickerPage(MainPage mainPage)
         {

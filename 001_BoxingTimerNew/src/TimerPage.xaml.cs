@@ -2,15 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BoxingTimerNew.Const;
-using BoxingTimerNew.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Color = Xamarin.Forms.Color;
 
 namespace BoxingTimerNew  {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SoundPage {
         private readonly Entry _entry;
         private string _nameSound;
+        private readonly Color _colorSelected;
+        private readonly Color _colorNotSelected;
 
         private readonly AudioPageVM _audioPageVm;
 
