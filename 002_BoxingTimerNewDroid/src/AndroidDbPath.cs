@@ -1,6 +1,11 @@
 using System;
 using BoxingTimerNew.Droid;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AndroidDbPath))]
+[assembly: Xamarin.Forms.Dependency(typeof(InAppBilling))]
+[assembly: Xamarin.Forms.Dependency(typeof(SQLiteDroid))]
+[assembly: Xamarin.Forms.Dependency(typeof(NativeHelper))]
+
 namespace BoxingTimerNew.Droid
 {
 	/// <summary>

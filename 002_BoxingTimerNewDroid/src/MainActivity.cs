@@ -13,7 +13,6 @@ using Android.Util;
 using Plugin.Permissions;
 using Xamarin.InAppBilling;
 using BoxingTimerNew;
-using BoxingTimer;
 
 namespace BoxingTimerNew.Droid
 {

@@ -1,0 +1,45 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using Xunit;
+
+namespace BoxingTimerNew.Tests
+{
+    /// <summary>
+    /// Starts the program as the README's start command does (the launcher, MainActivity on the
+    /// device stand-in), with the device's own clock, types the commands and returns what the
+    /// device showed.
+    /// </summary>
+    internal static class Device
+    {
+        public static string NewFolder() => Directory.CreateTempSubdirectory("boxingtimer").FullName;
+
+        public static string Run(string folder, params string[] commands)
+        {
+            var start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                StandardOutputEncoding = Encoding.UTF8
+            };
+            foreach (var arg in new[] { Path.Combine(AppContext.BaseDirectory, "Launcher.dll"), "--data", folder, "--virtual-clock" })
+                start.ArgumentList.Add(arg);
+            using var process = Process.Start(start);
+            var error = process.StandardError.ReadToEndAsync();
+            foreach (var command in commands)
+                process.StandardInput.WriteLine(command);
+            process.StandardInput.Close();
+            var output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            Assert.True(process.ExitCode == 0 && error.Result.Length == 0, output + error.Result);
+            return output;
+        }
+
+        /// <summary>
+        /// The last screen shown, with what the device printed after it.
+        /// </summary>
+        public static string LastScreen(string output) => output.Substring(output.LastIndexOf("== ", StringComparison.Ordinal));
+    }
+}
