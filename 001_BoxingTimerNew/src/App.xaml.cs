@@ -102,8 +102,8 @@ namespace BoxingTimerNew
         public static void BackButtonTapped()
         {
             // While a picker page is open, back cancels the picker instead of leaving the settings
-            // page. Both cancels are tried.
-            if (NumPickerPage == null && TimerPicPage == null)
+            // page. Every cancel is tried.
+            if (NumPickerPage == null && TimerPicPage == null && SoundPage == null && SportTypePickerPage == null)
             {
                 SetPage?.BackButtonTapped();
             }
@@ -111,6 +111,8 @@ namespace BoxingTimerNew
             {
                 NumPickerPage?.CancelTapped();
                 TimerPicPage?.CancelTapped();
+                SoundPage?.CancelTapped();
+                SportTypePickerPage?.CancelTapped();
             }
         }
     }

@@ -416,7 +416,7 @@ namespace BoxingTimerNew
         {
             if (_mesTask == null || _mesTask.Status != TaskStatus.WaitingForActivation)
             {
-                bool answer = await DisplayAlert(Res.CONFIRM, Res.MESSAGE_CONFIRM_DELETE_TIMER, Res.YES, Res.NO);
+                bool answer = await DisplayAlert(Res.CONFIRM, string.Format(Res.MESSAGE_CONFIRM_DELETE_TIMER, _mainPage.TimerHelper.CurrentTimer.Title), Res.YES, Res.NO);
                 if (answer)
                 {
                     var allTimers = App.Database.Table<Timer>();

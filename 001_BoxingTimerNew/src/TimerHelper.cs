@@ -274,7 +274,7 @@ namespace BoxingTimerNew
 
         public async void AddNewTimer()
         {
-            if (TimersAll.Count() <= 50)
+            if (TimersAll.Count() < 50)
             {
                 // Guards against pushing the settings page twice on repeated taps.
                 if (!_mainPage.TimerVm.IsSettingPageVisible)

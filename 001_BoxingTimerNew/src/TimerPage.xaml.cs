@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using BoxingTimerNew.Const;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -75,8 +76,8 @@ namespace BoxingTimerNew  {
             SelectSound((string)((TappedEventArgs)e).Parameter);
         }
 
-        void ButAdd_OnTapped(object sender, EventArgs e) {
-            AddSound();
+        async void ButAdd_OnTapped(object sender, EventArgs e) {
+            await AddSound();
             VisibleButAdd();
         }
 
@@ -84,7 +85,7 @@ namespace BoxingTimerNew  {
             _audioPageVm.IsAddable = _audioPageVm.Sounds.Count < 10;
         }
 
-        async void AddSound() {
+        async Task AddSound() {
             var (name, file)  = await FileHelper.Load("sound", Const.Audio.FileExtentions, _audioPageVm.Sounds.Select(p=>p.Name).ToArray(), true);
 
             if(!String.IsNullOrEmpty(name)) {

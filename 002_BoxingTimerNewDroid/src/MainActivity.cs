@@ -130,9 +130,9 @@ namespace BoxingTimerNew.Droid
 		{
 			base.OnActivityResult(requestCode, resultCode, data);
 			// The purchase result from the billing flow has to be forwarded to the billing
-			// handler.
-			GoogleBiling.BillingHandler.HandleActivityResult(requestCode, resultCode, data);
+			// handler, which reports the purchase to the handler subscribed here.
 			GoogleBiling.BillingHandler.OnProductPurchased += BillingHandler_OnProductPurchased;
+			GoogleBiling.BillingHandler.HandleActivityResult(requestCode, resultCode, data);
 		}
 
 		private void BillingHandler_OnProductPurchased(int response, Purchase purchase, string purchaseData, string purchaseSignature)

@@ -283,6 +283,7 @@ namespace Stubs
                 switch (parts[0])
                 {
                     case "show": Redraw(true); break;
+                    case "done": _focused?.Unfocus(); break;
                     case "quit": Finish(); break;
                     case "wait": Advance(double.Parse(arg, CultureInfo.InvariantCulture)); break;
                     case "yes": Answer(true); break;
@@ -336,13 +337,16 @@ namespace Stubs
             throw Refuse($"nothing to touch shows \"{what}\"");
         }
 
+        /// <summary>
+        /// A tap on a text field gives it the focus (taking it from the one that had it); a tap
+        /// elsewhere leaves the focus where it is, as on Android.
+        /// </summary>
         private void Tap(VisualElement element)
         {
-            if (_focused != null && _focused != element)
-                _focused.Unfocus();
             switch (element)
             {
                 case Entry entry:
+                    _focused?.Unfocus();
                     Focus(entry);
                     break;
                 case Switch toggle:
@@ -360,6 +364,8 @@ namespace Stubs
             if (_focusable.Add(entry))
                 entry.FocusChangeRequested += (sender, e) =>
                 {
+                    if (!e.Focus && _focused == entry)
+                        _focused = null;
                     ((IElementController)entry).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, e.Focus);
                     e.Result = true;
                 };
@@ -368,8 +374,8 @@ namespace Stubs
         }
 
         /// <summary>
-        /// Types into an entry: it gets the focus, takes the text, and the keyboard's Done drops
-        /// the focus.
+        /// Types into a text field, which gets the focus and keeps it until the keyboard's Done
+        /// ("done") or a tap on another text field.
         /// </summary>
         private void Type(VisualElement element, string text)
         {
@@ -377,11 +383,8 @@ namespace Stubs
                 throw Refuse("that is not a text field");
             if (_focused != entry)
                 Tap(entry);
-            if (!entry.IsFocused)
-                return;
-            entry.Text = text;
-            entry.Unfocus();
-            _focused = null;
+            if (entry.IsFocused)
+                entry.Text = text;
         }
 
         private static void Step(VisualElement element, int direction)
@@ -479,8 +482,8 @@ namespace Stubs
             (view is Entry || view is Switch || view is Stepper || view.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
 
         /// <summary>
-        /// Each visible element in tree order, a touchable one with its number; a touchable or a
-        /// horizontal row whose parts fit on one line is shown on one line.
+        /// Each visible element in tree order, a touchable one with its number (and its background
+        /// colour, if it has one); a horizontal row is shown on one line.
         /// </summary>
         private static List<string> Lines(Element element, List<VisualElement> touchables)
         {
@@ -520,16 +523,18 @@ namespace Stubs
                     lines.AddRange(Lines(child, touchables));
             }
 
-            var row = touchable || (element is StackLayout stack && stack.Orientation == StackOrientation.Horizontal);
+            var row = element is StackLayout stack && stack.Orientation == StackOrientation.Horizontal;
             if (row && lines.Count > 1 && touchables.Count == before)
                 lines = new List<string> { string.Join(" ", lines) };
             if (touchable)
             {
                 var number = $"[{before}]";
-                if (lines.Count == 1)
-                    lines[0] = $"{number} {lines[0]}";
-                else
-                    lines = new[] { $"{number} ·" }.Concat(lines.Select(l => "  " + l)).ToList();
+                if (lines.Count != 1)
+                    lines = new[] { "·" }.Concat(lines.Select(l => "  " + l)).ToList();
+                lines[0] = $"{number} {lines[0]}";
+                var background = ((VisualElement)element).BackgroundColor;
+                if (background != Color.Default && background.A > 0)
+                    lines[0] += $" {{{background.ToHex()}}}";
             }
             return lines;
         }
