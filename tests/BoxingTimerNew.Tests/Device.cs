@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Xunit;
 
@@ -40,6 +41,11 @@ namespace BoxingTimerNew.Tests
         /// <summary>
         /// The last screen shown, with what the device printed after it.
         /// </summary>
-        public static string LastScreen(string output) => output.Substring(output.LastIndexOf("== ", StringComparison.Ordinal));
+        public static string LastScreen(string output) => output.Substring(output.LastIndexOf("\n== ", StringComparison.Ordinal) + 1);
+
+        /// <summary>
+        /// Each screen shown, with what the device printed after it.
+        /// </summary>
+        public static string[] Screens(string output) => output.Split("\n== ").Skip(1).Select(s => "== " + s).ToArray();
     }
 }
