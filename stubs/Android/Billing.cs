@@ -38,7 +38,7 @@ namespace Xamarin.InAppBilling
         public void BuyProduct(string productId, string itemType, string payload)
         {
             var paid = InAppBillingServiceConnection.PaidProductsForTests.Contains(productId);
-            Phone.Current.Post(() => Phone.Current.DeliverActivityResult(_activity, PurchaseRequestCode, paid ? Result.Ok : Result.Canceled, new Intent { ProductId = productId }));
+            Phone.Current.Post(() => _activity.OnActivityResult(PurchaseRequestCode, paid ? Result.Ok : Result.Canceled, new Intent { ProductId = productId }));
         }
 
         public void HandleActivityResult(int requestCode, Result resultCode, Intent data)

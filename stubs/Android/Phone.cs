@@ -10,7 +10,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Android.App;
-using Android.Content;
 using Android.Content.Res;
 using Android.Views;
 using Plugin.FilePicker;
@@ -65,8 +64,6 @@ namespace Stubs
         public Android.Media.AudioManager Audio { get; } = new Android.Media.AudioManager();
 
         public Activity Activity { get; private set; }
-
-        public List<string> Played { get; } = new List<string>();
 
         public bool Finished { get; private set; }
 
@@ -144,8 +141,7 @@ namespace Stubs
 
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
-            lock (_lock)
-                _timers.Add((Now + interval, interval, callback, _timerOrder++));
+            StartTimerAt(Now + interval, interval, callback);
             _signal.Set();
         }
 
@@ -222,11 +218,7 @@ namespace Stubs
 
         public void Event(string line) => _out.WriteLine(line);
 
-        public void Play(string file)
-        {
-            Played.Add(file);
-            Event($"♪ playing {file}");
-        }
+        public void Play(string file) => Event($"♪ playing {file}");
 
         /// <summary>
         /// The activity finishes: the app goes to sleep (its Properties are saved) and the program
@@ -263,9 +255,6 @@ namespace Stubs
         internal void RequestPermissions(string[] names, int requestCode) => _permissionRequest = (names, requestCode);
 
         internal void OpenFilePicker(FilePickerImplementation picker) => _filePicker = picker;
-
-        internal void DeliverActivityResult(Activity activity, int requestCode, Result result, Intent data) =>
-            activity.OnActivityResult(requestCode, result, data);
 
         #region Commands
 
@@ -402,8 +391,9 @@ namespace Stubs
                 _alerts.RemoveAt(0);
                 alert.SetResult(yes && alert.Accept != null);
             }
-            else if (_permissionRequest is var (names, code) && names != null)
+            else if (_permissionRequest.HasValue)
             {
+                var (names, code) = _permissionRequest.Value;
                 _permissionRequest = null;
                 var result = yes ? Android.Content.PM.Permission.Granted : Android.Content.PM.Permission.Denied;
                 Activity.OnRequestPermissionsResult(code, names, names.Select(n => result).ToArray());
@@ -466,8 +456,8 @@ namespace Stubs
             foreach (var alert in _alerts.Take(1))
                 text.Append($"!! {alert.Title}: {alert.Message} — " +
                     (alert.Accept != null ? $"yes: {alert.Accept} · no: {alert.Cancel}" : $"yes/no: {alert.Cancel}") + '\n');
-            if (_permissionRequest is var (names, _) && names != null)
-                text.Append($"!! allow {string.Join(", ", names)}? — yes · no\n");
+            if (_permissionRequest.HasValue)
+                text.Append($"!! allow {string.Join(", ", _permissionRequest.Value.names)}? — yes · no\n");
             if (_filePicker != null)
                 text.Append("!! choose a file — pick PATH · cancel\n");
             var screen = text.ToString();
