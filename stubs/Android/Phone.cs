@@ -127,7 +127,7 @@ namespace Stubs
                 Redraw(false);
                 var next = NextTimerDue();
                 var wait = next.HasValue ? next.Value - Now : TimeSpan.FromSeconds(1);
-                _signal.WaitOne(wait < TimeSpan.Zero ? TimeSpan.Zero : wait > TimeSpan.FromSeconds(1) ? TimeSpan.FromSeconds(1) : wait);
+                _signal.WaitOne(TimeSpan.FromTicks(Math.Clamp(wait.Ticks, 0, TimeSpan.TicksPerSecond)));
             }
             return 0;
         }

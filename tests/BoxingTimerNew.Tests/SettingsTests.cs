@@ -138,7 +138,8 @@ namespace BoxingTimerNew.Tests
                 "tap [Gong]", "tap Warning", "back", "show", "tap [01:00]", "down 1", "tap Ок", "back", "show");
             var screens = Device.Screens(output);
             Assert.Contains("== MainPage ==", screens[^1]);
-            Assert.Equal(("03:00", "00:01", 12, "Gong"), (StoredTimer(folder, 1).RoundTime, StoredTimer(folder, 1).RestTime, StoredTimer(folder, 1).RoundCount, StoredTimer(folder, 1).StartRoundAudioName));
+            var timer = StoredTimer(folder, 1);
+            Assert.Equal(("03:00", "00:01", 12, "Gong"), (timer.RoundTime, timer.RestTime, timer.RoundCount, timer.StartRoundAudioName));
         }
     }
 }
