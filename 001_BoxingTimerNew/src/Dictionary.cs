@@ -74,8 +74,8 @@ namespace BoxingTimerNew
         });
 
         /// <summary>
-        /// Built-in sounds. Timers refer to them by Name, and PlaySignal uses First, so a name a
-        /// timer uses must exist here or in the table.
+        /// Built-in sounds. Timers refer to them by Name; a name that is no longer in the table
+        /// plays nothing.
         /// </summary>
         public static readonly List<Audio> AudioDic = new List<Audio>(new Audio[]
         {

@@ -139,6 +139,11 @@ namespace BoxingTimerNew
 
         private void AddTimer_Tapped(object sender, EventArgs e)
         {
+            // The open timer is saved first, under the same duplicate-title rule as ChangeTimer.
+            if (TimerSetViewModel.TimerTitle != _mainPage.TimerHelper.CurrentTimer.Title &&
+                _mainPage.TimerHelper.TimersAll.FirstOrDefault(p => p.Title == TimerSetViewModel.TimerTitle) != null)
+                return;
+            SaveTimerChanges();
             AddTimer();
             // The view model is rebuilt after AddTimer so that it shows the newly created timer.
             TimerSetViewModel = new TimerSettingsViewModel(_mainPage);
@@ -363,17 +368,18 @@ namespace BoxingTimerNew
         {
             var entry = (Entry)sender;
 
-            // An empty name is never kept: it reverts to the current timer's saved title.
-            if (!string.IsNullOrEmpty(entry.Text))
+            // An empty or blank name is never kept: it reverts to the current timer's saved title.
+            if (!string.IsNullOrWhiteSpace(entry.Text))
             {
                 entry.Text = entry.Text?.Trim();
+                var title = entry.Text.Length > 16 ? entry.Text.Substring(0, 16) : entry.Text;
 
-                // A name taken by another timer is rejected and reverts; names longer than 16
-                // characters are cut, so "Very Long Timer Name" becomes "Very Long Timer ".
-                if (entry.Text != _mainPage.TimerHelper.CurrentTimer.Title &&
-                    _mainPage.TimerHelper.TimersAll.FirstOrDefault(p => p.Title == entry.Text) != null)
+                // A name taken by another timer, also once cut, is rejected and reverts; names longer
+                // than 16 characters are cut, so "Very Long Timer Name" becomes "Very Long Timer ".
+                if (title != _mainPage.TimerHelper.CurrentTimer.Title &&
+                    _mainPage.TimerHelper.TimersAll.FirstOrDefault(p => p.Title == title) != null)
                 {
-                    _mesTask = DisplayAlert(Res.MESSAGE, string.Format(Res.MESSAGE_NAME_TIMER_FOUND, entry.Text), Res.OK);
+                    _mesTask = DisplayAlert(Res.MESSAGE, string.Format(Res.MESSAGE_NAME_TIMER_FOUND, title), Res.OK);
                     entry.Text = _mainPage.TimerHelper.CurrentTimer.Title;
                 }
                 else
@@ -423,7 +429,7 @@ namespace BoxingTimerNew
 
                     var thisTimer = allTimers.FirstOrDefault(p => p.Id == _mainPage.TimerHelper.CurrentTimer.Id);
                     // Takes the timer listed just before the one being deleted, in table order; if
-                    // the deleted timer is first, this is null.
+                    // the deleted timer is first, this is null and the first row left is opened.
                     var previousTimer = allTimers.TakeWhile(x => x.Id != thisTimer.Id).LastOrDefault();
 
                     App.Database.Delete(thisTimer);
@@ -438,9 +444,7 @@ namespace BoxingTimerNew
 
                         LoadTimers();
 
-                        // Relies on previousTimer being non-null; when the first timer in the
-                        // table is deleted, previousTimer.Id is read from null.
-                        var stackLayout = FindPreviousStackLayout(previousTimer.Id);
+                        var stackLayout = FindPreviousStackLayout(previousTimer?.Id ?? 0);
                         // ChangeTimer saves the view model back to the current timer first, so the
                         // view model has to be rebuilt for the new current timer before this call.
                         ChangeTimer(stackLayout);

@@ -58,7 +58,8 @@ namespace BoxingTimerNew
             }
             else
             {
-                App.Database.InsertAll(Dictionary.TimersDic);
+                // Presets past the stored rows are added, e.g. those a newer version brings.
+                App.Database.InsertAll(Dictionary.TimersDic.Skip(tableTimer.Count()));
             }
 
             // Table queries re-read the database on each enumeration, so timers and sounds added
@@ -136,26 +137,26 @@ namespace BoxingTimerNew
             {
                 if (CurrentTimer.IsStartRoundAudio && _mainPage.TimerVm.TimeCurrent == _mainPage.TimerVm.RoundTime)
                 {
-                    App.NativeHelper.PlayAudioFile(AudioAll.First(p => p.Name == CurrentTimer.StartRoundAudioName).File);
+                    App.NativeHelper.PlayAudioFile(AudioAll.FirstOrDefault(p => p.Name == CurrentTimer.StartRoundAudioName)?.File);
                 }
                 else if (CurrentTimer.IsBeforeStopRoundAudio && 
                     !string.IsNullOrEmpty(CurrentTimer.BeforeStopRoundAudioName) &&
                     _mainPage.TimerVm.TimeCurrent == "00:10")
                 {
-                    App.NativeHelper.PlayAudioFile(AudioAll.First(p => p.Name == CurrentTimer.BeforeStopRoundAudioName).File);
+                    App.NativeHelper.PlayAudioFile(AudioAll.FirstOrDefault(p => p.Name == CurrentTimer.BeforeStopRoundAudioName)?.File);
                 }
             }
             else if (_mainPage.TimerVm.TimerType == TimerType.Rest)
             {
                 if (CurrentTimer.IsStopRoundAudio && _mainPage.TimerVm.TimeCurrent == _mainPage.TimerVm.RestTime)
                 {
-                    App.NativeHelper.PlayAudioFile(AudioAll.First(p => p.Name == CurrentTimer.StopRoundAudioName).File);
+                    App.NativeHelper.PlayAudioFile(AudioAll.FirstOrDefault(p => p.Name == CurrentTimer.StopRoundAudioName)?.File);
                 }
                 else if (CurrentTimer.IsBeforeStopRoundAudio && 
                     !string.IsNullOrEmpty(CurrentTimer.BeforeStopRoundAudioName) &&
                     _mainPage.TimerVm.TimeCurrent == "00:10")
                 {
-                    App.NativeHelper.PlayAudioFile(AudioAll.First(p => p.Name == CurrentTimer.BeforeStopRoundAudioName).File);
+                    App.NativeHelper.PlayAudioFile(AudioAll.FirstOrDefault(p => p.Name == CurrentTimer.BeforeStopRoundAudioName)?.File);
                 }
             }
         }
@@ -207,9 +208,10 @@ namespace BoxingTimerNew
                         }
                         else
                         {
-                            // No rest follows the last round, so the end sound is played here and
-                            // the display stays at "00:00".
-                            App.NativeHelper.PlayAudioFile(AudioAll.First(p => p.Name == CurrentTimer.StopRoundAudioName).File);
+                            // No rest follows the last round, so the end sound, if switched on, is
+                            // played here and the display stays at "00:00".
+                            if (CurrentTimer.IsStopRoundAudio)
+                                App.NativeHelper.PlayAudioFile(AudioAll.FirstOrDefault(p => p.Name == CurrentTimer.StopRoundAudioName)?.File);
                             Pause();
                             _mainPage.TimerVm.ShowPanels();
                         }

@@ -93,6 +93,7 @@ namespace BoxingTimerNew.Droid
 						// set even while the previous cue is playing.
 						_player.Reset();
 						_player.SetDataSource(afd.FileDescriptor, afd.StartOffset, afd.Length);
+						afd.Close();
 					}
 					else
 					{
@@ -121,9 +122,8 @@ namespace BoxingTimerNew.Droid
 
 		public System.Globalization.CultureInfo GetCurrentCultureInfo()
 		{
-			// The Java locale uses an underscore (en_US), while CultureInfo expects a hyphen
-			// (en-US).
-			return new System.Globalization.CultureInfo(Java.Util.Locale.Default.ToString().Replace("_", "-"));
+			// The Java locale's BCP 47 tag (en-US, sr-Latn-RS), the form CultureInfo expects.
+			return new System.Globalization.CultureInfo(Java.Util.Locale.Default.ToLanguageTag());
 		}
 
 		public bool IsOnline()

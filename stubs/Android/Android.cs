@@ -80,6 +80,10 @@ namespace Android.Content.Res
         public Java.IO.FileDescriptor FileDescriptor { get; internal set; }
         public long StartOffset { get; internal set; }
         public long Length { get; internal set; }
+
+        public void Close()
+        {
+        }
     }
 
     /// <summary>
@@ -348,10 +352,25 @@ namespace Java.Util
         }
 
         /// <summary>
-        /// The device's language, from the culture the program runs in, e.g. "ru_RU".
+        /// The device's language, from the culture the program runs in, e.g. "ru-RU".
         /// </summary>
-        public static Locale Default => new Locale(System.Globalization.CultureInfo.CurrentUICulture.Name.Replace("-", "_"));
+        public static Locale Default => new Locale(System.Globalization.CultureInfo.CurrentUICulture.Name);
 
-        public override string ToString() => _name;
+        /// <summary>
+        /// Java's form: language, region, then the script after "#", e.g. "ru_RU" or "sr_RS_#Latn".
+        /// </summary>
+        public override string ToString()
+        {
+            var parts = _name.Split('-');
+            string script = null, region = null;
+            foreach (var part in parts[1..])
+                if (part.Length == 4) script = part; else region ??= part;
+            return parts[0] + (region != null || script != null ? "_" + region : "") + (script != null ? "_#" + script : "");
+        }
+
+        /// <summary>
+        /// The BCP 47 tag, e.g. "sr-Latn-RS"; "und" when no language is set.
+        /// </summary>
+        public string ToLanguageTag() => _name.Length == 0 ? "und" : _name;
     }
 }

@@ -16,7 +16,12 @@ namespace BoxingTimerNew.Tests
     {
         public static string NewFolder() => Directory.CreateTempSubdirectory("boxingtimer").FullName;
 
-        public static string Run(string folder, params string[] commands)
+        public static string Run(string folder, params string[] commands) => RunIn(null, folder, commands);
+
+        /// <summary>
+        /// As Run, on a device set to a language (LANG, e.g. "sr_Latn_RS.UTF-8").
+        /// </summary>
+        public static string RunIn(string language, string folder, params string[] commands)
         {
             var start = new ProcessStartInfo("dotnet")
             {
@@ -25,6 +30,8 @@ namespace BoxingTimerNew.Tests
                 RedirectStandardError = true,
                 StandardOutputEncoding = Encoding.UTF8
             };
+            if (language != null)
+                start.Environment["LANG"] = language;
             foreach (var arg in new[] { Path.Combine(AppContext.BaseDirectory, "Launcher.dll"), "--data", folder, "--virtual-clock" })
                 start.ArgumentList.Add(arg);
             using var process = Process.Start(start);

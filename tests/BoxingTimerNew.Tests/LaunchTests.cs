@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using SQLite;
 using Xunit;
 
@@ -20,6 +21,14 @@ namespace BoxingTimerNew.Tests
             using var db = new SQLiteConnection(Path.Combine(folder, "db.db"));
             Assert.Equal(4, db.Table<Timer>().Count());
             Assert.Equal(4, db.Table<Audio>().Count());
+
+            // A database from a version with fewer presets gets only the missing ones.
+            db.Delete<Timer>(4);
+            Device.Run(folder);
+            Assert.Equal(new[] { "Классический бокс", "Любительский бокс", "ММА", "Табата" }, db.Table<Timer>().Select(t => t.Title));
+
+            // A language with a script: Java names it "sr_RS_#Latn".
+            Assert.Contains("  Подготовка 00:20\n", Device.RunIn("sr_Latn_RS.UTF-8", Device.NewFolder(), "show"));
         }
     }
 }

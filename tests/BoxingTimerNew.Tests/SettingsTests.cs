@@ -115,6 +115,15 @@ namespace BoxingTimerNew.Tests
             output = Device.Run(folder, "rotate", "tap Классический", "tap Добавить", "tap ic_del", "yes");
             Assert.Contains("[7] Табата {#FFD6D6D6}\nИмя таймера\n[Табата] (disabled)\n", Device.LastScreen(output));
             Assert.Null(StoredTimer(folder, 6));
+
+            // The first timer in the table has none before it: the first one left opens.
+            using (var db = new SQLiteConnection(Path.Combine(folder, "db.db")))
+            {
+                db.DeleteAll<Timer>();
+                db.Insert(new Timer { Title = "Mine", RoundTime = "03:00", RestTime = "01:00", PreparationTime = "00:20", RoundCount = 12 });
+            }
+            output = Device.Run(folder, "rotate", "tap ic_set", "tap ic_del", "yes");
+            Assert.Contains("[4] Любительский бокс {#FFD6D6D6}\n", Device.LastScreen(output));
         }
 
         [Fact]
@@ -128,6 +137,9 @@ namespace BoxingTimerNew.Tests
             Assert.Contains("[9] [02:00]\n", Device.LastScreen(output));
             var timer = StoredTimer(folder, 5);
             Assert.Equal(("Mine", "04:00"), (timer.Title, timer.RoundTime));
+
+            Device.Run(folder, "rotate", "tap ic_set", "tap [02:00]", "up 1", "tap Ок", "tap Добавить новый таймер");
+            Assert.Equal("03:00", StoredTimer(folder, 2).RoundTime);
         }
 
         [Fact]

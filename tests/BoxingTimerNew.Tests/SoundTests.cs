@@ -54,6 +54,7 @@ namespace BoxingTimerNew.Tests
 
             var more = Enumerable.Range(0, 4).SelectMany(i => new[] { "tap ic_add", "pick " + Path.Combine(files, "bell.wav") });
             screen = Device.LastScreen(Device.Run(folder, open.Concat(new[] { "yes", "pick " + Path.Combine(files, "bell.wav") }).Concat(more).ToArray()));
+            Assert.Contains("Выбор звукового сигнала\n[1] Gong\n", screen);
             Assert.Contains("  bell5\n", screen);
             Assert.DoesNotContain("ic_add.png", screen);
         }
@@ -64,14 +65,17 @@ namespace BoxingTimerNew.Tests
             var folder = Device.NewFolder();
             var bell = Path.Combine(Directory.CreateTempSubdirectory("sounds").FullName, "bell.wav");
             File.Copy(Path.Combine(AppContext.BaseDirectory, "Assets", "gong.wav"), bell);
-            var screen = Device.LastScreen(Device.Run(folder, "tap ic_set", "tap [Gong]", "tap ic_add", "yes", "pick " + bell, "tap ic_del", "no"));
+            var output = Device.Run(folder, "tap ic_set", "tap [Gong]", "tap ic_add", "yes", "pick " + bell, "tap ic_del", "no", "tap Ок", "back");
+            var screen = Device.Screens(output).Last(s => s.StartsWith("== SoundPage"));
             Assert.Equal(1, screen.Split('\n').Count(l => l.Contains("ic_del.png")));
             Assert.Contains("[2] Gong\n[3] Gong twice\n[4] Warning\n[5] Knock twice\n[6] · {#FF3192B3}\n  bell\n", screen);
 
-            var output = Device.Run(folder, "tap ic_set", "tap [Gong]", "tap ic_del", "show", "yes");
+            output = Device.Run(folder, "tap ic_set", "tap [Gong twice]", "tap ic_del", "show", "yes");
             Assert.Contains("!! Подтвердить: Вы уверены? — yes: Да · no: Нет", output);
             Assert.DoesNotContain("bell", Device.LastScreen(output));
             Assert.Empty(Directory.GetFiles(Path.Combine(folder, "sound")));
+            // The timer still names the deleted sound: its round starts silently.
+            Assert.DoesNotContain("♪", Device.Run(folder, "tap ic_play", "wait 21"));
         }
     }
 }

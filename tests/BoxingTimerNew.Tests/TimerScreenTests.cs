@@ -55,6 +55,10 @@ namespace BoxingTimerNew.Tests
             Device.Run(folder, "tap Классический", "tap Табата");
             output = Device.Run(folder, "tap ic_play", "wait 250");
             Assert.Equal(Enumerable.Repeat("before_stop_round.wav", 16).ToArray(), Played(output));
+
+            Device.Run(folder, "tap ic_set", "tap 10", "back");
+            output = Device.Run(folder, "tap ic_play", "wait 250");
+            Assert.Equal(Enumerable.Repeat("before_stop_round.wav", 8).ToArray(), Played(output));
         }
 
         [Fact]
