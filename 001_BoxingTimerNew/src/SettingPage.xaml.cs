@@ -385,7 +385,7 @@ namespace BoxingTimerNew
                 else
                     if (entry.Text.Length > 16)
                     {
-                        entry.Text = entry.Text.Substring(0, 16);
+                        entry.Text = title;
                         _mesTask = DisplayAlert(Res.MESSAGE, string.Format(Res.MESSAGE_MAX_LENGTH_TIMER_NAME, 16), Res.OK);
                     }
             }
