@@ -142,18 +142,18 @@ namespace BoxingTimerNew
         }
 
 
-        private GridLength _сolWidth;
+        private GridLength _colWidth;
 
         public GridLength ColWidth
         {
-            get => _сolWidth;
+            get => _colWidth;
             set
             {
                 // GridLength is compared through its text form, so two lengths with the same value
                 // and unit count as equal.
-                if (_сolWidth.ToString() != value.ToString())
+                if (_colWidth.ToString() != value.ToString())
                 {
-                    _сolWidth = value;
+                    _colWidth = value;
                     OnPropertyChanged("ColWidth");
                 }
             }

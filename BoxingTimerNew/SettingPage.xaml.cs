@@ -172,9 +172,9 @@ namespace BoxingTimerNew
                 // The only hidden child of a timer row is the label holding its Id, added in
                 // AddButton; the "add" row has none, which is why only timer rows get this
                 // handler.
-                var labelHih = (Label)stackLayout.Children.First(p => p.IsVisible == false);
+                var labelId = (Label)stackLayout.Children.First(p => p.IsVisible == false);
 
-                var timer = _mainPage.TimerHelper.TimersAll.FirstOrDefault(p => p.Id == int.Parse(labelHih.Text));
+                var timer = _mainPage.TimerHelper.TimersAll.FirstOrDefault(p => p.Id == int.Parse(labelId.Text));
 
                 _mainPage.TimerHelper.CurrentTimer = timer;
                 _mainPage.TimerVm = new TimerViewModel(_mainPage.TimerHelper.CurrentTimer);

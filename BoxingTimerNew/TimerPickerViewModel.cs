@@ -199,17 +199,17 @@ namespace BoxingTimerNew
         }
 
 
-        private GridLength _сolWidth;
+        private GridLength _colWidth;
 
         public GridLength ColWidth
         {
-            get => _сolWidth;
+            get => _colWidth;
             set
             {
                 // Compared by text form so equal length and unit raise no change.
-                if (_сolWidth.ToString() != value.ToString())
+                if (_colWidth.ToString() != value.ToString())
                 {
-                    _сolWidth = value;
+                    _colWidth = value;
                     OnPropertyChanged("ColWidth");
                 }
             }

@@ -528,14 +528,14 @@ namespace BoxingTimerNew
             }
         }
 
-        private GridLength _сolWidthLeftPanel;
+        private GridLength _colWidthLeftPanel;
         public GridLength ColWidthLeftPanel
         {
-            get => _сolWidthLeftPanel;
+            get => _colWidthLeftPanel;
             set
             {
                 // No equality check: every assignment raises ColWidthLeftPanel.
-                _сolWidthLeftPanel = value;
+                _colWidthLeftPanel = value;
                 OnPropertyChanged("ColWidthLeftPanel");
             }
         }
