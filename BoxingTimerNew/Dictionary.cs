@@ -21,11 +21,11 @@ namespace BoxingTimerNew
                 PreparationTime="00:20",
                 RoundCount=12,
                 IsStartRoundAudio=true,
-                StartRoundAudioName="Gong",
+                StartRoundAudioName=Const.Audio.GongName,
                 IsStopRoundAudio=true,
-                StopRoundAudioName="Gong twice",
+                StopRoundAudioName=Const.Audio.GongTwiceName,
                 IsBeforeStopRoundAudio=true,
-                BeforeStopRoundAudioName="Knock twice"
+                BeforeStopRoundAudioName=Const.Audio.KnockTwiceName
             },
             new Timer
             {
@@ -36,11 +36,11 @@ namespace BoxingTimerNew
                 PreparationTime="00:20",
                 RoundCount=8,
                 IsStartRoundAudio=true,
-                StartRoundAudioName="Gong",
+                StartRoundAudioName=Const.Audio.GongName,
                 IsStopRoundAudio=true,
-                StopRoundAudioName="Gong twice",
+                StopRoundAudioName=Const.Audio.GongTwiceName,
                 IsBeforeStopRoundAudio=true,
-                BeforeStopRoundAudioName="Knock twice"
+                BeforeStopRoundAudioName=Const.Audio.KnockTwiceName
             },
             new Timer
             {
@@ -51,11 +51,11 @@ namespace BoxingTimerNew
                 PreparationTime="00:20",
                 RoundCount=5,
                 IsStartRoundAudio=true,
-                StartRoundAudioName="Gong",
+                StartRoundAudioName=Const.Audio.GongName,
                 IsStopRoundAudio=true,
-                StopRoundAudioName="Gong twice",
+                StopRoundAudioName=Const.Audio.GongTwiceName,
                 IsBeforeStopRoundAudio=true,
-                BeforeStopRoundAudioName="Knock twice"
+                BeforeStopRoundAudioName=Const.Audio.KnockTwiceName
             },
             new Timer
             {
@@ -66,9 +66,9 @@ namespace BoxingTimerNew
                 PreparationTime="00:20",
                 RoundCount=8,
                 IsStartRoundAudio=true,
-                StartRoundAudioName="Warning",
+                StartRoundAudioName=Const.Audio.WarningName,
                 IsStopRoundAudio=true,
-                StopRoundAudioName="Warning",
+                StopRoundAudioName=Const.Audio.WarningName,
                 IsBeforeStopRoundAudio=false
             }
         });
@@ -83,23 +83,23 @@ namespace BoxingTimerNew
             {
                 // Name is the primary key that TimerHelper matches to refresh File; renaming it
                 // leaves the old row in place.
-                Name="Gong",
-                File="gong.wav"
+                Name=Const.Audio.GongName,
+                File=Const.Audio.GongFile
             },
             new Audio
             {
-                Name="Gong twice",
-                File="gong_twice.wav"
+                Name=Const.Audio.GongTwiceName,
+                File=Const.Audio.GongTwiceFile
             },
             new Audio
             {
-                Name="Warning",
-                File="before_stop_round.wav"
+                Name=Const.Audio.WarningName,
+                File=Const.Audio.WarningFile
             },
             new Audio
             {
-                Name="Knock twice",
-                File="knock_twice.wav"
+                Name=Const.Audio.KnockTwiceName,
+                File=Const.Audio.KnockTwiceFile
             },
         });
 
