@@ -14,7 +14,7 @@ namespace BoxingTimerNew
         {
             // Runs once, on first use of Repository; the connection stays open for the app's
             // lifetime.
-            Database = new SQLiteConnection(DependencyService.Get<ISQLite>().GetDatabasePath("db.db"), true);
+            Database = new SQLiteConnection(DependencyService.Get<ISQLite>().GetDatabasePath(Const.Path.Db), true);
         }
 
         #endregion

@@ -357,7 +357,7 @@ namespace BoxingTimerNew
                     App.IsPopUp = true;
 
                     // The round count is limited to the range 1 to 100 by the picker.
-                    App.NumPickerPage = new NumberPickerPage(currentEntry, Res.ROUND_COUNT, 1, 100);
+                    App.NumPickerPage = new NumberPickerPage(currentEntry, Res.ROUND_COUNT, Const.Size.RoundCountMin, Const.Size.RoundCountMax);
 
                     await Navigation.PushModalAsync(App.NumPickerPage, true);
                 }
@@ -372,7 +372,7 @@ namespace BoxingTimerNew
             if (!string.IsNullOrWhiteSpace(entry.Text))
             {
                 entry.Text = entry.Text?.Trim();
-                var title = entry.Text.Length > 16 ? entry.Text.Substring(0, 16) : entry.Text;
+                var title = entry.Text.Length > Const.Size.TimerNameMaxLength ? entry.Text.Substring(0, Const.Size.TimerNameMaxLength) : entry.Text;
 
                 // A name taken by another timer, also once cut, is rejected and reverts; names longer
                 // than 16 characters are cut, so "Very Long Timer Name" becomes "Very Long Timer ".
@@ -383,10 +383,10 @@ namespace BoxingTimerNew
                     entry.Text = _mainPage.TimerHelper.CurrentTimer.Title;
                 }
                 else
-                    if (entry.Text.Length > 16)
+                    if (entry.Text.Length > Const.Size.TimerNameMaxLength)
                     {
                         entry.Text = title;
-                        _mesTask = DisplayAlert(Res.MESSAGE, string.Format(Res.MESSAGE_MAX_LENGTH_TIMER_NAME, 16), Res.OK);
+                        _mesTask = DisplayAlert(Res.MESSAGE, string.Format(Res.MESSAGE_MAX_LENGTH_TIMER_NAME, Const.Size.TimerNameMaxLength), Res.OK);
                     }
             }
             else

@@ -31,21 +31,21 @@ namespace BoxingTimerNew
         /// </summary>
         public static void SizeSetting(int width, int height, float density)
         {
-            TimerLabelSizePort = (int)(width / (3 * density));
-            TimerLabelSizeLandscape = (int)(height / (5 * density));
-            TimerLabelBigSizeLandscape = (int)(height / (3 * density));
+            TimerLabelSizePort = (int)(width / (Size.TimeLabelFontSizePortIndex * density));
+            TimerLabelSizeLandscape = (int)(height / (Size.TimeLabelFontSizeLandscapeIndex * density));
+            TimerLabelBigSizeLandscape = (int)(height / (Size.TimeLabelFontSizeBigLandscapeIndex * density));
             // Wider than 431 dp counts as a big screen, e.g. 1440 / 3.5 ≈ 411 does not.
-            IsBigScreen = (int)((width) / density) > 431;
+            IsBigScreen = (int)((width) / density) > Dpi.XXXHDPI;
             if (IsBigScreen)
             {
-                HeightIcon = 50;
+                HeightIcon = Size.HeightIconBig;
                 SizeLabelSport = SizeXlarge;
                 ColWidthTimePickerLandscape = Size.ColWidthTimerPickerBigLandscape;
                 ColWidthTimePickerPort = Size.ColWidthTimerPickerBigPort;
             }
             else
             {
-                HeightIcon = 30;
+                HeightIcon = Size.HeightIconDefault;
                 SizeLabelSport = SizeLarge;
                 ColWidthTimePickerLandscape = Size.ColWidthTimerPickerSmallLandscape;
                 ColWidthTimePickerPort = Size.ColWidthTimerPickerSmallPort;

@@ -82,11 +82,11 @@ namespace BoxingTimerNew  {
         }
 
         void VisibleButAdd() {
-            _audioPageVm.IsAddable = _audioPageVm.Sounds.Count < 10;
+            _audioPageVm.IsAddable = _audioPageVm.Sounds.Count < Const.Audio.CountMax;
         }
 
         async Task AddSound() {
-            var (name, file)  = await FileHelper.Load("sound", Const.Audio.FileExtentions, _audioPageVm.Sounds.Select(p=>p.Name).ToArray(), true);
+            var (name, file)  = await FileHelper.Load(Const.Path.Sound, Const.Audio.FileExtentions, _audioPageVm.Sounds.Select(p=>p.Name).ToArray(), true);
 
             if(!String.IsNullOrEmpty(name)) {
                 var item = new Audio() { Name = name, File = file };
@@ -96,7 +96,7 @@ namespace BoxingTimerNew  {
                     AutoMapperConfig.Mapper.Map<AudioVM>(item)
                 };
                 // This keeps the list at no more than ten entries by dropping the oldest.
-                if(items.Count > 10)
+                if(items.Count > Const.Audio.CountMax)
                     items.RemoveAt(0);
                 _audioPageVm.Sounds = items;
                 SelectSound(item.Name, false);

@@ -84,7 +84,7 @@ namespace BoxingTimerNew
         private void VisibleButAdd()
         {
             // Evaluated only once, when the page is built.
-            _sportTypePickerVm.IsAddable = _sportTypePickerVm.Timers.Count < 50;
+            _sportTypePickerVm.IsAddable = _sportTypePickerVm.Timers.Count < Const.Size.TimerCountMax;
         }
 
         private void Cancel_OnTapped(object sender, EventArgs e)

@@ -27,7 +27,7 @@ namespace BoxingTimerNew
             {
                 _currentTimer = value;
                 if (value != null)
-                    Application.Current.Properties["CurrentTimerId"] = value.Id;
+                    Application.Current.Properties[Common.CurrentTimerId] = value.Id;
             }
         }
 
@@ -88,13 +88,13 @@ namespace BoxingTimerNew
 
             AudioAll = tableAudio;
 
-            if (!Application.Current.Properties.ContainsKey("CurrentTimerId"))
+            if (!Application.Current.Properties.ContainsKey(Common.CurrentTimerId))
             {
                 // Id 1 on first run; an unknown id falls back to the first timer.
-                Application.Current.Properties["CurrentTimerId"] = 1;
+                Application.Current.Properties[Common.CurrentTimerId] = 1;
             }
             
-            CurrentTimer = TimersAll?.FirstOrDefault(p => p.Id == (int)Application.Current.Properties["CurrentTimerId"]) ??
+            CurrentTimer = TimersAll?.FirstOrDefault(p => p.Id == (int)Application.Current.Properties[Common.CurrentTimerId]) ??
                 TimersAll?.FirstOrDefault();
         }
 
@@ -141,7 +141,7 @@ namespace BoxingTimerNew
                 }
                 else if (CurrentTimer.IsBeforeStopRoundAudio && 
                     !string.IsNullOrEmpty(CurrentTimer.BeforeStopRoundAudioName) &&
-                    _mainPage.TimerVm.TimeCurrent == "00:10")
+                    _mainPage.TimerVm.TimeCurrent == Time.TimeBeforeStopRound)
                 {
                     App.NativeHelper.PlayAudioFile(AudioAll.FirstOrDefault(p => p.Name == CurrentTimer.BeforeStopRoundAudioName)?.File);
                 }
@@ -154,7 +154,7 @@ namespace BoxingTimerNew
                 }
                 else if (CurrentTimer.IsBeforeStopRoundAudio && 
                     !string.IsNullOrEmpty(CurrentTimer.BeforeStopRoundAudioName) &&
-                    _mainPage.TimerVm.TimeCurrent == "00:10")
+                    _mainPage.TimerVm.TimeCurrent == Time.TimeBeforeStopRound)
                 {
                     App.NativeHelper.PlayAudioFile(AudioAll.FirstOrDefault(p => p.Name == CurrentTimer.BeforeStopRoundAudioName)?.File);
                 }
@@ -177,7 +177,7 @@ namespace BoxingTimerNew
             }
 
             var secondString = _mainPage.TimerVm.TimeCurrent.Split(':')[1];
-            if (secondString != "00")
+            if (secondString != Time.ZeroSeconds)
             {
                 secondsCurrent = int.Parse(secondString);
             }
@@ -256,7 +256,7 @@ namespace BoxingTimerNew
 
             // Start after the final round rebuilds the view model, so IsPlay and the icon are set
             // again on the new one.
-            if (_mainPage.TimerVm.TimeCurrent == "00:00" && _mainPage.TimerVm.RoundCount == _mainPage.TimerVm.NumberRoundCurrent)
+            if (_mainPage.TimerVm.TimeCurrent == Time.ZeroTime && _mainPage.TimerVm.RoundCount == _mainPage.TimerVm.NumberRoundCurrent)
             {
                 ResetTimerSetting();
                 _mainPage.TimerVm.IsPlay = true;
@@ -265,7 +265,7 @@ namespace BoxingTimerNew
 
             if (_mainPage.TimerVm.TimerType == TimerType.Preparation)
             {
-                _mainPage.TimerVm.TimeTypeColor = "#3192B3";
+                _mainPage.TimerVm.TimeTypeColor = Const.Color.PrepareColor;
             }
 
             // Skipped while a loop is still running; a quick pause and start reuse that loop
@@ -276,7 +276,7 @@ namespace BoxingTimerNew
 
         public async void AddNewTimer()
         {
-            if (TimersAll.Count() < 50)
+            if (TimersAll.Count() < Const.Size.TimerCountMax)
             {
                 // Guards against pushing the settings page twice on repeated taps.
                 if (!_mainPage.TimerVm.IsSettingPageVisible)
@@ -287,7 +287,7 @@ namespace BoxingTimerNew
                 }
             }
             else
-                await _mainPage.DisplayAlert(Res.MESSAGE, string.Format(Res.MESSAGE_TIMER_COUNT_MAX, 50), Res.OK);
+                await _mainPage.DisplayAlert(Res.MESSAGE, string.Format(Res.MESSAGE_TIMER_COUNT_MAX, Const.Size.TimerCountMax), Res.OK);
         }
 
         public async void SettingClick()

@@ -18,8 +18,8 @@ namespace BoxingTimerNew
             SecStepper = TextHelper.TimeGetInt(time, 1);
             ColWidth = App.IsLandscapeOrientation ? SizerHelper.ColWidthTimePickerLandscape : SizerHelper.ColWidthTimePickerPort;
             // Picker range caps a time at 30:59.
-            MinStepperMaximum = 30;
-            SecStepperMaximum = 59;
+            MinStepperMaximum = Const.Time.MinMax;
+            SecStepperMaximum = Const.Time.SecMax;
             MinLabelTitle = Res.MIN;
             SecLabelTitle = Res.SEC;
             OkLabelTitle = Res.OK;

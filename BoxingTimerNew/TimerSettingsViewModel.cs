@@ -48,7 +48,7 @@ namespace BoxingTimerNew
             StopRoundSoundLabel = Res.SOUND_STOP_ROUND;
             // The warning label is formatted with 10 seconds, e.g. a template with {0} becomes
             // "... 10 ...".
-            BeforeStopRoundSoundLabel = string.Format(Res.SOUND_BEFORE_STOP_ROUND, 10);        
+            BeforeStopRoundSoundLabel = string.Format(Res.SOUND_BEFORE_STOP_ROUND, Time.TimeBeforeStopRoundInt);        
             IconBackSource = Icon.Back;
             IconResetSource = Icon.Reset;
             IconDelSource = Icon.Del;

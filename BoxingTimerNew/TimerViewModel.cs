@@ -37,9 +37,9 @@ namespace BoxingTimerNew
             Timer = timer;
             PlayIconSource = Icon.Play;
             TimeCurrent = timer.PreparationTime;
-            NumberRoundCurrent = 1;
+            NumberRoundCurrent = Time.NumberRoundStart;
             TimerType = TimerType.Preparation;
-            TimeTypeColor = "#FFFFFF";
+            TimeTypeColor = Const.Color.WhiteColor;
 
             ShowPanels();
 
@@ -146,7 +146,7 @@ namespace BoxingTimerNew
                     if (_playIconSource == Icon.Pause)
                     {
                         // Starting play gives five ticks of TimeCurrent before the panels hide.
-                        ShowTime = 5;
+                        ShowTime = Time.TimeWaitHidePanelButtons;
                     }
 
                     OnPropertyChanged(nameof(PlayIconSource));
@@ -201,7 +201,7 @@ namespace BoxingTimerNew
                     _timerType = value;
                     // The colour follows the phase: white for rounds, the Blue resource colour for
                     // preparation and rest.
-                    TimeTypeColor = _timerType == TimerType.Round ? "#FFFFFF" : "#3192B3";
+                    TimeTypeColor = _timerType == TimerType.Round ? Const.Color.WhiteColor : Const.Color.PrepareColor;
                     // Only TimerTypeName is notified here. The TimerType property itself raises no
                     // change.
                     OnPropertyChanged(nameof(TimerTypeName));
@@ -276,7 +276,7 @@ namespace BoxingTimerNew
         /// </summary>
         public void ShowPanels()
         {
-            ShowTime = 5;
+            ShowTime = Time.TimeWaitHidePanelButtons;
             IsVisiblePanels = true;
 
             if (App.IsLandscapeOrientation)
