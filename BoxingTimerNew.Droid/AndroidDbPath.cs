@@ -53,11 +53,10 @@ namespace BoxingTimerNew.Droid
 				var s = Xamarin.Forms.Forms.Context.Assets.Open(sqliteFilename);
 				System.IO.FileStream writeStream = new System.IO.FileStream(path, System.IO.FileMode.OpenOrCreate);
 				var buffer = new byte[1024];
-				int length = buffer.Length;
 				int read;
 				// Read returns 0 at the end of the stream. Only the bytes actually read are
 				// written, so a 2500-byte asset is written as 1024, 1024, then 452 bytes.
-				while ((read = s.Read(buffer, 0, length)) > 0)
+				while ((read = s.Read(buffer, 0, buffer.Length)) > 0)
 				{
 					writeStream.Write(buffer, 0, read);
 				}
@@ -115,9 +114,9 @@ namespace BoxingTimerNew.Droid
 		public void KeepScreenOn(bool isKeep)
 		{
 			if (isKeep)
-				((Android.App.Activity)MainActivity.MainActivityDroid).Window.SetFlags(Android.Views.WindowManagerFlags.KeepScreenOn, Android.Views.WindowManagerFlags.KeepScreenOn);
+				MainActivity.MainActivityDroid.Window.SetFlags(Android.Views.WindowManagerFlags.KeepScreenOn, Android.Views.WindowManagerFlags.KeepScreenOn);
 			else
-				((Android.App.Activity)MainActivity.MainActivityDroid).Window.ClearFlags(Android.Views.WindowManagerFlags.KeepScreenOn);
+				MainActivity.MainActivityDroid.Window.ClearFlags(Android.Views.WindowManagerFlags.KeepScreenOn);
 		}
 
 		public System.Globalization.CultureInfo GetCurrentCultureInfo()

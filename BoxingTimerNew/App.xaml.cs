@@ -77,15 +77,13 @@ namespace BoxingTimerNew
             // from the start.
             Res.Culture = NativeHelper.GetCurrentCultureInfo();
             InitializeComponent();
-            LoadPage loadPage = new LoadPage();
             // LoadPage shows a spinner until OnStart swaps in MainPage.
-            MainPage = loadPage;
+            MainPage = new LoadPage();
         }
 
         protected override void OnStart()
         {
-            MainPage mp = new MainPage();
-            MainPage = mp;
+            MainPage = new MainPage();
         }
 
         public static void RemoveAdv()

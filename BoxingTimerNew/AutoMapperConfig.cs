@@ -34,8 +34,7 @@ namespace BoxingTimerNew
         {
             // A name found in AudioDic marks a built-in sound, which is never deletable;
             // comparison is exact and case-sensitive.
-            var item = Dictionary.AudioDic.FirstOrDefault(p => p.Name == audioName);
-            return item == null;
+            return Dictionary.AudioDic.FirstOrDefault(p => p.Name == audioName) == null;
         }
     }
 }
