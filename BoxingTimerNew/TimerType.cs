@@ -5,7 +5,7 @@ namespace BoxingTimerNew
     /// </summary>
     public enum TimerType
     {
-        Preparation = 00,
+        Preparation = 0,
         Round = 1,
         Rest = 2
     }
