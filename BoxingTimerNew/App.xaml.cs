@@ -13,7 +13,7 @@ namespace BoxingTimerNew
         /// </summary>
         public static SQLiteConnection Database = Repository.Database;
         public static readonly INativeHelper NativeHelper = DependencyService.Get<INativeHelper>();
-        private static bool _isAdModBunnerLoaded;
+        private static bool _isAdMobBunnerLoaded;
         private static DateTime? _dateInstall;
 
         public static bool IsLandscapeOrientation { get; set; }
@@ -24,10 +24,10 @@ namespace BoxingTimerNew
         public static SoundPage SoundPage { get; set; }
         public static SportTypePickerPage SportTypePickerPage { get; set; }
 
-        public static bool IsAdModBunnerLoaded
+        public static bool IsAdMobBunnerLoaded
         {
             // IsNoAdv is always true, so this getter always returns false, whatever was stored.
-            get { return !IsNoAdv && _isAdModBunnerLoaded; }
+            get { return !IsNoAdv && _isAdMobBunnerLoaded; }
             set
             {
                 // Passes the value to both view models before storing it. Each view model keeps it
@@ -38,7 +38,7 @@ namespace BoxingTimerNew
                 if (SetPage?.TimerSetViewModel != null)
                     SetPage.TimerSetViewModel.IsAdMobBunnerVisible = value;
 
-                _isAdModBunnerLoaded = value;
+                _isAdMobBunnerLoaded = value;
             }
         }
 
@@ -89,7 +89,7 @@ namespace BoxingTimerNew
         public static void RemoveAdv()
         {
             Current.Properties["IsNoAdv"] = true;
-            IsAdModBunnerLoaded = false;
+            IsAdMobBunnerLoaded = false;
         }
 
         public static void SetDateInstall()

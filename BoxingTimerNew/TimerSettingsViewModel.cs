@@ -35,7 +35,7 @@ namespace BoxingTimerNew
             RowTopHeight = App.IsLandscapeOrientation ? Const.Size.RowTopHeightSettingLandscape : Const.Size.RowTopHeightSettingPort;
             // The banner is shown only if it has loaded and, per the setter, the device is online
             // at this moment.
-            IsAdMobBunnerVisible = App.IsAdModBunnerLoaded;
+            IsAdMobBunnerVisible = App.IsAdMobBunnerLoaded;
             PageTitle = Res.SETTINGS;
             TimerNameLabel = Res.TIMER_NAME;
             RoundTimeLabel = Res.ROUND_TIME;

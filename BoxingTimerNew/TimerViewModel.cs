@@ -43,7 +43,7 @@ namespace BoxingTimerNew
 
             ShowPanels();
 
-            IsAdMobBunnerVisible = App.IsAdModBunnerLoaded;
+            IsAdMobBunnerVisible = App.IsAdMobBunnerLoaded;
         }
 
         public string Title => Timer.Title;

@@ -6,7 +6,7 @@ namespace BoxingTimerNew.Const
         public const string IsNoAdv = "IsNoAdv";
         public const string DateInstall = "DateInstall";
 
-        public const string AdModGoogleId = "YOUR_ADMOB_AD_UNIT_ID";
+        public const string AdMobGoogleId = "YOUR_ADMOB_AD_UNIT_ID";
         public const string GoogleKey = "YOUR_GOOGLE_PLAY_LICENSE_KEY";
         public const string RemoveAdvProductId = "remove.admob";
         /// <summary>
